@@ -40,6 +40,8 @@ namespace CMS.CalreTor.Framework.Web
 
                 if (img.IsNotNullAndNotEmpty())
                     imgPath = string.Format(imgPath,img);
+                else
+                    imgPath = string.Empty;
             }
             return imgPath;
         }

@@ -91,7 +91,7 @@ namespace CalreTor.Business.Gigya
                     // string.
                     if (reader != null && reader.Read())
                     {
-                        FName = DBHelper.GetValueFromDataReader<string>(reader, "CMSEmail");
+                        FName = (string)DBHelper.GetValueFromDataReader<string>(reader, "CMSEmail");
                     }
                 }
             }

@@ -87,7 +87,7 @@ namespace CalreTor.Web.CMS.usercontrols.CalreTor.Membership
         {
             string uid = CookieManager.GetCookieValue("gigyaInfo", "UID");
 
-            UserCreationStatus status = UserCreationStatus.UserNameInAlreadyInUse;
+            UserCreationStatus status = UserCreationStatus.failure;
 
             if (EmailTextBox.Text == EmailTextBox2.Text && StringUtils.IsValidEMailID(EmailTextBox.Text) 
                 &&  uid.IsNotNullAndNotEmpty())
@@ -99,7 +99,7 @@ namespace CalreTor.Web.CMS.usercontrols.CalreTor.Membership
                 // error
             }
 
-            if (status != UserCreationStatus.Success)
+            if (status != UserCreationStatus.success)
             {
                 ErrLiteral.Text = "Sorry your membership cannot be processed at of this time. Error has been reoprted.";
                 ErrLiteral.Visible = true;

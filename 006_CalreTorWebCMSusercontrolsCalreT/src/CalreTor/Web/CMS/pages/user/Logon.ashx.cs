@@ -17,7 +17,7 @@ namespace CalreTor.Web.CMS.pages.user
                 LogonStatus status = LogonHelper.LogonGigyaUser(request.QueryString);
                 switch (status)
                 {
-                    case LogonStatus.FirstSocialMediaLogon:
+                    case LogonStatus.NewUser:
                         // write cookie log data.
                         CookieManager.WriteCookie("gigyaInfo", request.QueryString);
 
@@ -26,9 +26,7 @@ namespace CalreTor.Web.CMS.pages.user
                         response.Redirect("~/membership/NewUser.aspx");
 
                         break;
-                    case LogonStatus.Admin:
-                        break;
-                    case LogonStatus.SocialMediaUser:
+                    case LogonStatus.Success:
                         break;
                     case LogonStatus.Failure:
                         break;
