@@ -1,6 +1,7 @@
 #!/bin/bash
-# Builds every part and runs every test.
+# Builds every part, starts MariaDB with the schema loaded (db.sh) and runs every test.
 set -e
 cd "$(dirname "$0")"
+bash db.sh
 dotnet build BackEnd.slnx
 dotnet test BackEnd.slnx --no-build
