@@ -41,12 +41,13 @@ namespace CMS.CalreTor.Framework.Web
 
         public static bool WriteUserInfoCookies(string userName)
         {
-            return false;
+            CookieManager.WriteCookie(COOKIE_USER, COOKIE_USER_NAME, userName);
+            return CookieManager.IsCookieEnabled();
         }
 
         public static void ReadUserInfoCookies(out string userName)
         {
-            userName = string.Empty;
+            userName = CookieManager.GetCookieValue(COOKIE_USER, COOKIE_USER_NAME);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace BackEnd.Tests
         }
 
         // Gender and birth date of every stored row with this UID.
-        static List<string> StoredRows(string uid)
+        internal static List<string> StoredRows(string uid)
         {
             var rows = new List<string>();
             using (IDataReader reader = DBManager.ExecuteDataReader("SELECT GigyaUID, Gender, DateOfBirth FROM GigyaUser"))

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="CalreTor.Web.CMS.pages.user.Logon" %>
