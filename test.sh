@@ -1,10 +1,9 @@
 #!/bin/bash
-# Builds every part, starts MariaDB with the schema loaded (db.sh) and the web site (start.sh),
-# runs every test, then stops the site.
+# Builds every part, starts the web site (start.sh, which also starts MariaDB with the schema
+# loaded), runs every test once the site answers, then stops the site.
 set -e
 cd "$(dirname "$0")"
 dotnet build BackEnd.slnx
-bash db.sh
 setsid bash start.sh > "${TMPDIR:-/tmp}/backend-site.log" 2>&1 &
 SITE=$!
 trap 'kill -- -$SITE 2>/dev/null' EXIT
