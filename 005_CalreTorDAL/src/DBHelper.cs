@@ -57,9 +57,9 @@ namespace CalreTor.DAL
                 // An empty string also leaves the result false.
                 if (!string.IsNullOrEmpty(strValue))
                 {
-                    // Only "N" in any case or "0", after trimming, count as false; any other text,
-                    // such as "Y", "1" or "yes", counts as true.
-                    if (strValue.Trim().ToUpper().Equals("N") || strValue.Trim().Equals("0"))
+                    // Only "N" or "False" (a bit column's text) in any case or "0", after trimming,
+                    // count as false; any other text, such as "Y", "1" or "yes", counts as true.
+                    if (strValue.Trim().ToUpper().Equals("N") || strValue.Trim().ToUpper().Equals("FALSE") || strValue.Trim().Equals("0"))
                     {
                         result = false;
                     }

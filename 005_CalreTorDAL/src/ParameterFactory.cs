@@ -88,14 +88,13 @@ namespace CalreTor.DAL
                                 // are matched exactly as written in the XML.
                                 db.AddInParameter(dbCmd, parameterName, dbType, parameters[parameterName]);
                                 break;
-                            // Output, InputOutput and ReturnValue parameters are never added, so
-                            // their values cannot be read back after execution.
+                            // Output, InputOutput and ReturnValue parameters are added with their
+                            // direction, so their values can be read back after execution.
                             case ParameterDirection.Output:
-                                continue;
                             case ParameterDirection.InputOutput:
-                                continue;
                             default:
-                                continue;
+                                db.AddParameter(dbCmd, parameterName, dbType, direction, null, DataRowVersion.Default, parameters[parameterName]);
+                                break;
                         }
                     }
                 }
@@ -216,10 +215,12 @@ namespace CalreTor.DAL
             }
 
             filePath = AppDomain.CurrentDomain.BaseDirectory + filePath;
-            XmlTextReader reader = new XmlTextReader(filePath);
-            reader.XmlResolver = null;
-            XDocument spDetails = XDocument.Load(reader);
-            return spDetails;
+            using (XmlTextReader reader = new XmlTextReader(filePath))
+            {
+                reader.XmlResolver = null;
+                XDocument spDetails = XDocument.Load(reader);
+                return spDetails;
+            }
         }
 
         #endregion Methods

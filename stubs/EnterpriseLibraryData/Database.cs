@@ -30,10 +30,18 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public void AddInParameter(DbCommand command, string name, DbType dbType, object value)
         {
+            AddParameter(command, name, dbType, ParameterDirection.Input, null, DataRowVersion.Default, value);
+        }
+
+        public void AddParameter(DbCommand command, string name, DbType dbType, ParameterDirection direction,
+            string sourceColumn, DataRowVersion sourceVersion, object value)
+        {
             DbParameter parameter = command.CreateParameter();
             parameter.ParameterName = name;
             parameter.DbType = dbType;
-            parameter.Direction = ParameterDirection.Input;
+            parameter.Direction = direction;
+            parameter.SourceColumn = sourceColumn;
+            parameter.SourceVersion = sourceVersion;
             parameter.Value = value ?? System.DBNull.Value;
             command.Parameters.Add(parameter);
         }

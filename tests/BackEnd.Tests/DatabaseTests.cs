@@ -2,9 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using CalreTor.Business.Gigya;
 using CalreTor.DAL;
 using Xunit;
+
+// One test at a time, so that no other test holds StoredProcDets.xml open while one checks it is closed.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BackEnd.Tests
 {
@@ -46,6 +50,8 @@ namespace BackEnd.Tests
             Assert.Equal(string.Empty, GigyaHelper.IsGigyaUserRegistered(uid));
             Assert.True(GigyaHelper.RegisterGigyaUser(uid, user.email));
             Assert.Equal(user.email, GigyaHelper.IsGigyaUserRegistered(uid));
+            // The DAL has closed the procedure list it read.
+            File.Open(AppDomain.CurrentDomain.BaseDirectory + "/StoredProcDets.xml", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]

@@ -40,7 +40,8 @@ namespace BackEnd.Tests
             table.Columns.Add("Undefined", typeof(int));
             table.Columns.Add("Empty", typeof(string));
             table.Columns.Add("Number", typeof(long));
-            table.Rows.Add("Y", " n ", "0", 2, 7, DBNull.Value, 42L);
+            table.Columns.Add("Bit", typeof(bool));
+            table.Rows.Add("Y", " n ", "0", 2, 7, DBNull.Value, 42L, false);
             IDataReader reader = table.CreateDataReader();
             reader.Read();
             return reader;
@@ -53,6 +54,7 @@ namespace BackEnd.Tests
             Assert.Equal(true, DBHelper.GetValueFromDataReader<bool>(reader, "Yes"));
             Assert.Equal(false, DBHelper.GetValueFromDataReader<bool>(reader, "No"));
             Assert.Equal(false, DBHelper.GetValueFromDataReader<bool>(reader, "Zero"));
+            Assert.Equal(false, DBHelper.GetValueFromDataReader<bool>(reader, "Bit"));
             Assert.Equal(Colour.Green, DBHelper.GetValueFromDataReader<Colour>(reader, "Defined"));
             Assert.Equal(Colour.None, DBHelper.GetValueFromDataReader<Colour>(reader, "Undefined"));
             Assert.Equal(42, DBHelper.GetValueFromDataReader<int>(reader, "Number"));
