@@ -20,7 +20,7 @@ namespace CMS.CalreTor.Business.UserManager
             UserCreationStatus returnStatus = UserCreationStatus.failure;
             MembershipCreateStatus status = MembershipCreateStatus.UserRejected;
             bool isRegistered = false;
-            Membership.CreateUser(email, "DEFAULT_MEMBER_PASSWORD", email, null, null, true, out status);
+            Membership.CreateUser(email, Membership.GeneratePassword(16, 1), email, null, null, true, out status);
             if (status == MembershipCreateStatus.Success)
             {
                 isRegistered = GigyaHelper.RegisterGigyaUser(gigyaUid, email);

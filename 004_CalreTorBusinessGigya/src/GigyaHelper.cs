@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.Reflection;
 using Gigya.Socialize.SDK;
 using CalreTor.Utilities;
@@ -27,7 +28,7 @@ namespace CalreTor.Business.Gigya
                     }
                     //validate signature to mark user verified
                     bool isVerifiedUser = ValidateUserSignature(gUser.UID, gUser.signatureTimestamp,
-                        "YOUR_GIGYA_SECRET_KEY", gUser.UIDSignature);
+                        ConfigurationManager.AppSettings["CalreTor.Business.Gigya.SecretKey"], gUser.UIDSignature);
                     // An unverified profile is discarded entirely, so callers only ever get back a
                     // user whose signature matched or null.
                     if (!isVerifiedUser) gUser = null;

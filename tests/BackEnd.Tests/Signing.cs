@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
 namespace BackEnd.Tests
 {
-    // Signs a callback query as the sign-in service would, with the secret GigyaHelper names.
+    // Signs a callback query as the sign-in service would, by default with the secret that this
+    // process's config gives GigyaHelper.
     static class Signing
     {
-        public const string Secret = "YOUR_GIGYA_SECRET_KEY";
-
-        public static NameValueCollection SignedQuery(string uid, string secret = Secret)
+        public static NameValueCollection SignedQuery(string uid, string secret = null)
         {
+            secret = secret ?? ConfigurationManager.AppSettings["CalreTor.Business.Gigya.SecretKey"];
             string timestamp = "1700000000";
             using (var hmac = new HMACSHA1(Encoding.UTF8.GetBytes(secret)))
             {

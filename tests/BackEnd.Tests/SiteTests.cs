@@ -13,6 +13,9 @@ namespace BackEnd.Tests
     // Runs against the site that test.sh starts with start.sh.
     public class SiteTests
     {
+        // As the site's web.config sets it.
+        const string SiteSecret = "YOUR_GIGYA_SECRET_KEY";
+
         static readonly HttpClient Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false })
         {
             BaseAddress = new Uri("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("BACKEND_PORT") ?? "8080") + "/")
@@ -51,20 +54,23 @@ namespace BackEnd.Tests
             return Regex.Match(page, "id=\"" + id + "\" value=\"([^\"]*)\"").Groups[1].Value;
         }
 
-        // Signs in with a new UID, then posts the sign-up form; gives the form page and the answer.
-        static string[] SignUp(NameValueCollection query)
+        // Signs in with a new UID, then posts the sign-up form, with the cookie's UID changed to
+        // forgedUid and the e-mail box holding email when given; gives the form page and the answer.
+        static string[] SignUp(NameValueCollection query, string forgedUid = null, string email = null)
         {
             HttpResponseMessage logon = Logon(query);
             Assert.Equal(HttpStatusCode.Found, logon.StatusCode);
             Assert.EndsWith("/membership/NewUser.aspx", logon.Headers.Location.ToString());
             string cookie = SetCookie(logon, "gigyaInfo");
+            if (forgedUid != null)
+                cookie = cookie.Replace("UID=" + query["UID"], "UID=" + forgedUid);
 
             string page = Body(Send(HttpMethod.Get, "membership/NewUser.aspx", cookie));
             var form = new FormUrlEncodedContent(new Dictionary<string, string>
             {
                 { "__VIEWSTATE", Field(page, "__VIEWSTATE") },
                 { "__EVENTVALIDATION", Field(page, "__EVENTVALIDATION") },
-                { "NewUser1$EmailTextBox", query["email"] },
+                { "NewUser1$EmailTextBox", email ?? query["email"] },
                 { "NewUser1$SignupButton", "Sign up" }
             });
             return new[] { page, Body(Send(HttpMethod.Post, "membership/NewUser.aspx", cookie, form)) };
@@ -74,7 +80,7 @@ namespace BackEnd.Tests
         public void NewUserSignsUpThenSignsInWithTheAuthCookie()
         {
             string uid = "site-" + Guid.NewGuid().ToString("N");
-            NameValueCollection query = Signing.SignedQuery(uid);
+            NameValueCollection query = Signing.SignedQuery(uid, SiteSecret);
             string[] signUp = SignUp(query);
             Assert.Single(DatabaseTests.StoredRows(uid));
             Assert.Contains("Hello Ada Lovelace", signUp[0]);
@@ -98,12 +104,25 @@ namespace BackEnd.Tests
         [Fact]
         public void SecondSignUpWithTheSameEmailShowsTheError()
         {
-            NameValueCollection first = Signing.SignedQuery("site-" + Guid.NewGuid().ToString("N"));
-            NameValueCollection second = Signing.SignedQuery("site-" + Guid.NewGuid().ToString("N"));
+            NameValueCollection first = Signing.SignedQuery("site-" + Guid.NewGuid().ToString("N"), SiteSecret);
+            NameValueCollection second = Signing.SignedQuery("site-" + Guid.NewGuid().ToString("N"), SiteSecret);
             second["email"] = first["email"];
             Assert.DoesNotContain("Sorry", SignUp(first)[1]);
             Assert.Contains("Sorry your membership cannot be processed", SignUp(second)[1]);
             Assert.Equal(string.Empty, GigyaHelper.IsGigyaUserRegistered(second["UID"]));
+        }
+
+        [Fact]
+        public void SignUpTakesOnlyTheSignedUidAndTheEnteredEmail()
+        {
+            string uid = "site-" + Guid.NewGuid().ToString("N");
+            string forged = "site-" + Guid.NewGuid().ToString("N");
+            NameValueCollection query = Signing.SignedQuery(uid, SiteSecret);
+            Assert.Contains("Sorry", SignUp(query, forged)[1]);
+            Assert.Equal(string.Empty, GigyaHelper.IsGigyaUserRegistered(forged));
+
+            SignUp(query, email: "changed-" + query["email"]);
+            Assert.NotEqual(query["email"], GigyaHelper.IsGigyaUserRegistered(uid));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Text;
 
 using CMS.CalreTor.Framework.Web;
 using CMS.CalreTor.Business.UserManager;
+using CalreTor.Business.Gigya;
 
 using CalreTor.Utilities;
 
@@ -73,9 +74,9 @@ namespace CalreTor.Web.CMS.usercontrols.CalreTor.Membership
                 profilePicImage.ImageUrl = CommonHelper.GetDefailtProfilePicUrl();
             }
 
-            // fill in email on the form if not null and also if it is a value email then
-            // hide the confirm email box.
-            if (userEmail.IsNotNullAndNotEmpty() && StringUtils.IsValidEMailID(userEmail))
+            // fill in email on the form, on first load only, if not null and also if it is a value
+            // email then hide the confirm email box.
+            if (!IsPostBack && userEmail.IsNotNullAndNotEmpty() && StringUtils.IsValidEMailID(userEmail))
             {
                 EmailTextBox.Text = userEmail;
                 EmailTextBox2.Text = userEmail;
@@ -90,7 +91,7 @@ namespace CalreTor.Web.CMS.usercontrols.CalreTor.Membership
             UserCreationStatus status = UserCreationStatus.failure;
 
             if (EmailTextBox.Text == EmailTextBox2.Text && StringUtils.IsValidEMailID(EmailTextBox.Text) 
-                &&  uid.IsNotNullAndNotEmpty())
+                &&  uid.IsNotNullAndNotEmpty() && GigyaHelper.GetGigyaUserFromQS(Request.Cookies["gigyaInfo"].Values) != null)
             {
                 status =  UserManager.CreateUser(uid, EmailTextBox.Text);
             }
