@@ -63,26 +63,16 @@ namespace Umbraco.Hive.Providers.IO.Blob
             {
                 CanBuild = true;
                 
-                var connectionString = configManager
-                                       .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, string>(
-                                           defn.ConfigSectionKey, x => x.ConnectionString, "~/App_Plugins");
-                var supportedExtensions = configManager
-                                       .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, string>(
-                                           defn.ConfigSectionKey, x=>x.SupportedExtensions, "~/App_Plugins");
+                var connectionString = _configSection.ConnectionString;
+                var supportedExtensions = _configSection.SupportedExtensions;
 
                 // Lowercased because blob container names must be lowercase; this throws if
                 // Container is null.
-                var container = configManager
-                                       .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, string>(
-                                           defn.ConfigSectionKey, x => x.Container.ToLower(), "~/App_Plugins");
+                var container = _configSection.Container.ToLower();
                         
-               var excludeExtensions = configManager
-                                       .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, string>(
-                                           defn.ConfigSectionKey, x => x.ExcludeExetensions, "~/App_Plugins");
+               var excludeExtensions = _configSection.ExcludeExetensions;
 
-                var rootPublicDomain = configManager
-                                       .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, string>(
-                                           defn.ConfigSectionKey, x => x.RootPublicDomain, "~/App_Plugins");
+                var rootPublicDomain = _configSection.RootPublicDomain;
 
                 // Throws from the Settings checks when the connection string or container is null
                 // or empty, so initialisation fails rather than building later.

@@ -16,23 +16,27 @@ namespace Blob.Tests
         const string ReadWriter = "<readWriters><add key=\"blob\" providerConfigSectionKey=\"blobSettings\" /></readWriters>";
         static readonly string Plugins = Path.Combine(AppContext.BaseDirectory, "App_Plugins");
 
+        const string BlobSection = "<section name=\"blobSettings\" type=\"Umbraco.Hive.Providers.IO.Blob.ConfigSection, Umbraco.Hive.Providers.IO.Blob\" />";
+
         // Initialises the builder over a hive section holding these providers (null: no hive
-        // section) and a blob section with these attributes under App_Plugins (null: none).
-        static ProviderDemandBuilder Initialise(string providers, string blobAttributes)
+        // section) and a blob section with these attributes under App_Plugins, or in the hive's
+        // own file when local (null: none).
+        static ProviderDemandBuilder Initialise(string providers, string blobAttributes, bool local = false)
         {
             if (Directory.Exists(Plugins))
                 Directory.Delete(Plugins, true);
-            if (blobAttributes != null)
+            string blob = blobAttributes == null ? "" : "<blobSettings " + blobAttributes + " />";
+            if (blobAttributes != null && !local)
             {
                 Directory.CreateDirectory(Path.Combine(Plugins, "Blob"));
                 File.WriteAllText(Path.Combine(Plugins, "Blob", "blob.config"),
-                    "<configuration><configSections><section name=\"blobSettings\" type=\"Umbraco.Hive.Providers.IO.Blob.ConfigSection, Umbraco.Hive.Providers.IO.Blob\" />" +
-                    "</configSections><blobSettings " + blobAttributes + " /></configuration>");
+                    "<configuration><configSections>" + BlobSection + "</configSections>" + blob + "</configuration>");
             }
             string hive = Path.GetTempFileName();
             File.WriteAllText(hive, providers == null ? "<configuration />" :
                 "<configuration><configSections><sectionGroup name=\"umbraco\"><section name=\"hive\" type=\"Umbraco.Hive.Configuration.HiveConfigSection, Umbraco.Framework\" />" +
-                "</sectionGroup></configSections><umbraco><hive><providers>" + providers + "</providers></hive></umbraco></configuration>");
+                "</sectionGroup>" + (local ? BlobSection : "") + "</configSections><umbraco><hive><providers>" + providers + "</providers></hive></umbraco>" +
+                (local ? blob : "") + "</configuration>");
             var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = hive }, ConfigurationUserLevel.None);
             var context = new BuilderContext(new ConfigurationResolver(config));
             var builder = new ProviderDemandBuilder { ProviderKey = Key };
@@ -72,6 +76,15 @@ namespace Blob.Tests
             var builder = Initialise("<readers><add key=\"blob\" providerConfigSectionKey=\"elsewhere\" /></readers>" + ReadWriter,
                 "connectionString=\"cs\" supportedExtensions=\"*.png\" container=\"c\"");
             Assert.True(builder.CanBuild);
+        }
+
+        [Fact]
+        public void LocalProviderConfigServesWithoutAPluginSetting()
+        {
+            var builder = Initialise(ReadWriter, "connectionString=\"cs\" supportedExtensions=\"*.png\" container=\"C\"", local: true);
+            var helper = (DependencyHelper)builder.GetProviderDependencyHelperFactory(null)(new ResolutionContext().Register(Key, new ProviderMetadata(Key)));
+            Assert.Equal("cs", helper.Settings.ConnectionString);
+            Assert.Equal("c", helper.Settings.Container);
         }
 
         [Fact]
