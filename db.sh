@@ -15,4 +15,4 @@ CREATE USER IF NOT EXISTS 'calretor'@'127.0.0.1' IDENTIFIED BY 'calretor';
 GRANT ALL ON calretor.* TO 'calretor'@'localhost';
 GRANT ALL ON calretor.* TO 'calretor'@'127.0.0.1';
 SQL
-mysql -u root calretor < 005_CalreTorDAL/schema.sql
+mysql -u root calretor < CalreTor.DAL/schema.sql

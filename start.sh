@@ -5,8 +5,8 @@ set -e
 cd "$(dirname "$0")"
 PORT=${BACKEND_PORT:-8080}
 FASTCGI_PORT=${BACKEND_FASTCGI_PORT:-9000}
-ROOT=$PWD/006_CalreTorWebCMSusercontrolsCalreT
-dotnet build 006_CalreTorWebCMSusercontrolsCalreT/CalreTor.Web.CMS.csproj
+ROOT=$PWD/CalreTor.Web.CMS
+dotnet build CalreTor.Web.CMS/CalreTor.Web.CMS.csproj
 bash db.sh
 CONF=$(mktemp -d)
 cat > "$CONF/nginx.conf" <<NGINX
