@@ -18,7 +18,6 @@ namespace CMS.CalreTor.Framework.Web
 
         public static void WriteAuthCookies(string authProivder, string authProivderUid, string loginProivder, string loginProviderUid)
         {
-            string cookineName = COOKIE_AUTH;
             NameValueCollection keyValues = new NameValueCollection();
 
             keyValues.Add(COOKIE_AUTH_PROVIDER_UID, authProivderUid);
@@ -27,7 +26,7 @@ namespace CMS.CalreTor.Framework.Web
             keyValues.Add(COOKIE_AUTH_LOGIN_PROVIDER_NAME, loginProivder);
             keyValues.Add(COOKIE_AUTH_LOGIN_PROVIDER_UID, loginProviderUid);
 
-            CookieManager.WriteCookie(cookineName, keyValues);
+            CookieManager.WriteCookie(COOKIE_AUTH, keyValues);
         }
 
         public static void ReadAuthCookies(out string authProivder, out string authProivderUid, out string loginProvider, out string loginProviderUid)

@@ -32,10 +32,9 @@ namespace CMS.CalreTor.Framework.Web
         {
             if (CookieManager.IsCookieEnabled() && cookieName.IsNotNullAndNotEmpty())
             {
-                string cookineName = parentCookineName;
                 NameValueCollection keyValues = new NameValueCollection();
                 keyValues.Add(cookieName, cookieValue);
-                WriteCookie(cookineName, keyValues);
+                WriteCookie(parentCookineName, keyValues);
             }
         }
 

@@ -85,7 +85,7 @@ namespace CalreTor.DAL
                 // for an enum with 0 to 3, is dropped to the default rather than cast.
                 if (Enum.IsDefined(typeOfValue, val))
                 {
-                    result = (T)Enum.ToObject(typeOfValue, val);
+                    result = Enum.ToObject(typeOfValue, val);
                 }
 
                 return result;
@@ -129,25 +129,25 @@ namespace CalreTor.DAL
                                 // Exact type matches use the typed getters; other types, and
                                 // matches not listed here, go through Convert.ChangeType.
                                 case "System.Int64":
-                                    result = (object)reader.GetInt64(columnOrdinal);
+                                    result = reader.GetInt64(columnOrdinal);
                                     break;
                                 case "System.Int32":
-                                    result = (object)reader.GetInt32(columnOrdinal);
+                                    result = reader.GetInt32(columnOrdinal);
                                     break;
                                 case "System.String":
-                                    result = (object)reader.GetString(columnOrdinal);
+                                    result = reader.GetString(columnOrdinal);
                                     break;
                                 case "System.DateTime":
-                                    result = (object)reader.GetDateTime(columnOrdinal);
+                                    result = reader.GetDateTime(columnOrdinal);
                                     break;
                                 case "System.Single":
-                                    result = (object)reader.GetFloat(columnOrdinal);
+                                    result = reader.GetFloat(columnOrdinal);
                                     break;
                                 case "System.Double":
-                                    result = (object)reader.GetDouble(columnOrdinal);
+                                    result = reader.GetDouble(columnOrdinal);
                                     break;
                                 case "System.Decimal":
-                                    result = (object)reader.GetDecimal(columnOrdinal);
+                                    result = reader.GetDecimal(columnOrdinal);
                                     break;
                                 default:
                                     // Get as object, type conversion needed
