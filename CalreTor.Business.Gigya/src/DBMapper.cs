@@ -72,7 +72,7 @@ namespace CalreTor.Business.Gigya
             Trace.WriteLine("CalreTor.Business.Gigya.DBMapper.IsGigyaUserRegistered() Method call start for GigyaUID " + gigyaUID);
             
             string sp = "PBDsk_GetUserNameFromGigyaMapper";
-            string FName = string.Empty;          
+            string userName = string.Empty;          
             
             IDataReader reader = null;
 
@@ -91,7 +91,7 @@ namespace CalreTor.Business.Gigya
                     // string.
                     if (reader != null && reader.Read())
                     {
-                        FName = (string)DBHelper.GetValueFromDataReader<string>(reader, "CMSEmail");
+                        userName = (string)DBHelper.GetValueFromDataReader<string>(reader, "CMSEmail");
                     }
                 }
             }
@@ -111,7 +111,7 @@ namespace CalreTor.Business.Gigya
                 }
             }
             
-            return FName;
+            return userName;
         }
 
         internal static bool RegisterGigyaUser(string gigyaUid, string email)

@@ -60,10 +60,7 @@ namespace CalreTor.Business.Gigya
 
         public static string IsGigyaUserRegistered(string gigyaUID)
         {
-            string result = string.Empty;
-            result = DBMapper.IsGigyaUserRegistered(gigyaUID);
-
-            return result;
+            return DBMapper.IsGigyaUserRegistered(gigyaUID);
         }
 
         public static bool RegisterGigyaUser(string gigyaUid, string email)
