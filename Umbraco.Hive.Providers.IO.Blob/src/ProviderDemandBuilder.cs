@@ -18,7 +18,7 @@ namespace Umbraco.Hive.Providers.IO.Blob
     /// </summary>
     public class ProviderDemandBuilder : AbstractProviderDependencyBuilder
     {
-        private Providers.IO.Blob.ConfigSection _configSection;
+        private ConfigSection _configSection;
         private Settings _settings;
 
         public override void Build(IContainerBuilder containerBuilder, IBuilderContext context)
@@ -53,9 +53,9 @@ namespace Umbraco.Hive.Providers.IO.Blob
             _configSection =string.IsNullOrEmpty(defn.ConfigSectionKey)
                                 ? null
                                 : configManager
-                                      .GetFirstWebSetting<Providers.IO.Blob.ConfigSection, Providers.IO.Blob.ConfigSection>(
+                                      .GetFirstWebSetting<ConfigSection, ConfigSection>(
                                           defn.ConfigSectionKey, x => x, "~/App_Plugins")
-                                  ?? defn.GetLocalProviderConfig() as Providers.IO.Blob.ConfigSection;
+                                  ?? defn.GetLocalProviderConfig() as ConfigSection;
 
             // An empty Source means the section was not loaded from any file, so it counts as not
             // installed and CanBuild stays unset.
@@ -106,7 +106,7 @@ namespace Umbraco.Hive.Providers.IO.Blob
             // dependency helper.
             return _settings != null
                        ? x => new DependencyHelper(_settings, x.Resolve<Umbraco.Framework.Persistence.ProviderSupport._Revised.ProviderMetadata>(ProviderKey))
-                       : (Func<IResolutionContext, ProviderDependencyHelper>)null;
+                       : null;
         }
 
     }
